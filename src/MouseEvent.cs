@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class MouseEvent : MonoBehaviour 
+{
+
+    public string BehaviorName;
+    public string FunctionCall;
+    GameObject BehaviorScript;
+    public Color HighlightColor = Color.white;
+    Color PreviousColor = Color.white;
+
+    void Awake()
+    {
+		// The starting color is saved once so leaving the object restores it.
+		PreviousColor = gameObject.renderer.material.color;
+        // BehaviorName must name an object in the scene at Awake, or clicks fail.
+        BehaviorScript = GameObject.Find( BehaviorName );
+    }
+
+    void OnMouseEnter()
+    {
+		gameObject.renderer.material.color = HighlightColor;
+    }
+
+	void OnMouseOver()
+	{
+		// Fires on release of the left button while the cursor is over the object.
+		if (Input.GetMouseButtonUp (0))
+		{
+			BehaviorScript.SendMessage (FunctionCall);
+		}
+	}
+
+    void OnMouseExit()
+    {
+		gameObject.renderer.material.color = PreviousColor;
+    }
+}
