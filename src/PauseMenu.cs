@@ -1,7 +1,6 @@
 using UnityEngine;
 
 public delegate void OnBoostStart();
-public delegate void OnButtonPress();
 
 public class PauseMenu:GUIPage 
 {
