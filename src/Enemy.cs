@@ -123,5 +123,11 @@ public class Enemy : MonoBehaviour {
 			}
 			return;
 		}
+
+		if( Time.time >= AttackTime )
+		{
+			AttackTime = Time.time + AttackInterval;
+			AttackFence();
+		}
 	}
 }

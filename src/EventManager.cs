@@ -327,6 +327,7 @@ public class EventManager : MonoBehaviour {
 		CameraController.Instance.MoveGameCam( camPos, camRot, delegate {
 			
 			_Gronk.SetBool("wake", true);
+			GronkSpeak.Instance.Talk();
 			Invoke("GoToGame", 6);
 				
 				GameObject powerupMeter = GameObject.Find("barrel_o_fun");

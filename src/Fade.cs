@@ -34,7 +34,7 @@ public class Fade : MonoBehaviour {
 			break;
 			case FadeType.IN: if(c.a <= 0) { fadeout = false; } 
 			break;
-			case FadeType.OUT:
+			case FadeType.OUT: fadeout = true;
 			break;
 		}
 		

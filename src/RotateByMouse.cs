@@ -86,9 +86,8 @@ public class RotateByMouse:MonoBehaviour
             }
         }
 
-        for(int i=0;i<Bullets.Count;i++) {
-            // Removing at i shifts the next bullet into slot i, so that bullet is skipped for one
-            // frame.
+        for(int i=Bullets.Count-1;i>=0;i--) {
+            // Counting down, removing at i shifts only bullets already moved, so none is skipped.
             if(Bullets[i].Obj==null) {
                 Bullets.RemoveAt(i);
             }

@@ -38,9 +38,8 @@ public class SpawnManager:MonoBehaviour
         if(SpawnCount>=MaxSpawnCount && MaxSpawnCount!=-1) {
             return;
         }
-        // The int Range excludes its upper bound, so the last transform in the array is never
-        // chosen.
-        Instantiate(GameObjectToSpawn,SpawnPoints[Random.Range(0,SpawnPoints.Length-1)].position,Quaternion.identity);
+        // The int Range excludes its upper bound, so Length lets every transform be chosen.
+        Instantiate(GameObjectToSpawn,SpawnPoints[Random.Range(0,SpawnPoints.Length)].position,Quaternion.identity);
         SpawnCount+=1;
     }
 
