@@ -105,7 +105,6 @@ namespace UnityEngine
 		public Transform transform => Go.transform;
 		public Renderer renderer => Go.renderer;
 		public Collider collider => Go.collider;
-		public AudioSource audio => Go.audio;
 
 		public T GetComponent<T>() => Go.GetComponent<T>();
 

@@ -116,13 +116,13 @@ namespace UnityEngine
 		{
 			get
 			{
-				double sinX = Math.Clamp( -2.0 * ( y * z - w * x ), -1.0, 1.0 );
-				if( Math.Abs( sinX ) > 0.99999 )
+				double m10 = 2.0 * ( x * y + w * z ), m11 = 1.0 - 2.0 * ( x * x + z * z ), cosX = Math.Sqrt( m10 * m10 + m11 * m11 );
+				double pitch = Math.Atan2( -2.0 * ( y * z - w * x ), cosX );
+				if( cosX < 1e-5 )
 				{
-					return new Vector3( Degrees( Math.Asin( sinX ) ), Degrees( Math.Atan2( -2.0 * ( x * z - w * y ), 1.0 - 2.0 * ( y * y + z * z ) ) ), 0f );
+					return new Vector3( Degrees( pitch ), Degrees( Math.Atan2( -2.0 * ( x * z - w * y ), 1.0 - 2.0 * ( y * y + z * z ) ) ), 0f );
 				}
-				return new Vector3( Degrees( Math.Asin( sinX ) ), Degrees( Math.Atan2( 2.0 * ( x * z + w * y ), 1.0 - 2.0 * ( x * x + y * y ) ) ),
-					Degrees( Math.Atan2( 2.0 * ( x * y + w * z ), 1.0 - 2.0 * ( x * x + z * z ) ) ) );
+				return new Vector3( Degrees( pitch ), Degrees( Math.Atan2( 2.0 * ( x * z + w * y ), 1.0 - 2.0 * ( x * x + y * y ) ) ), Degrees( Math.Atan2( m10, m11 ) ) );
 			}
 			set { this = Euler( value ); }
 		}
