@@ -107,7 +107,7 @@ public static class Scene
 		settings.ToggleStyle.active.background = Tex( "off" );
 		Bubble( gui, "Press <color=#1464EA>Play</color> to start the fight!", false, -330f, -200f ).enabled = false;
 
-		GameObject block = Obj( "QuestionBlock", 165f, 1f, 136f );
+		GameObject block = Obj( "QuestionBlock", 168f, 1f, 134f );
 		block.AddComponent<QuestionBlock>();
 		Box( block, Vector3.zero, new Vector3( 1f, 1f, 1f ), true );
 		Bubble( block, "Drive into me for <color=#1464EA>hints!</color>", true, -50f, 80f );
