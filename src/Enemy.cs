@@ -10,6 +10,7 @@ public class Enemy : MonoBehaviour {
 	public bool AttackingFence;
 	public float AttackTime;
 	public Fence Fence;
+	private bool Halted;
 
 	private bool IsFlat {
 		get {
@@ -89,7 +90,15 @@ public class Enemy : MonoBehaviour {
 		if( PauseMenu.Instance.enabled || SettingsMenu.Instance.enabled )
 		{
 			agent.Stop();
+			Halted = true;
 			return;
+		}
+
+		// A wolf halted by a menu walks on toward the fence once the menu closes.
+		if( Halted )
+		{
+			Halted = false;
+			agent.SetDestination( FenceTrigger.transform.position );
 		}
 
 		if( EventManager.Instance.WinGame )

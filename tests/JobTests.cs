@@ -197,6 +197,11 @@ public class JobTests : Play
 		Assert.False( PauseMenu.Instance.enabled );
 		Assert.True( EventManager.Instance.TotalSeconds < left );
 		Assert.False( at == wolf.position );
+		Press( KeyCode.P );
+		at = wolf.position;
+		Press( KeyCode.P );
+		Wait( 0.5f );
+		Assert.False( at == wolf.position );
 		Click( "pause" );
 		Wait( 1f );
 		GameObject fence = Find( "Fence(Clone)" );
