@@ -26,8 +26,9 @@ public class Fence : MonoBehaviour
 		// The existing collider is replaced by a mesh collider built from the skinned mesh, so the
 		// trigger follows the fence's actual shape.
 		Destroy( collider );
-		gameObject.AddComponent< MeshCollider >().sharedMesh = gameObject.GetComponent< SkinnedMeshRenderer >().sharedMesh;
-		collider.isTrigger = true;
+		MeshCollider meshCollider = gameObject.AddComponent< MeshCollider >();
+		meshCollider.sharedMesh = gameObject.GetComponent< SkinnedMeshRenderer >().sharedMesh;
+		meshCollider.isTrigger = true;
 		CurrentHealth = MaxHealth;
 		FenceJoint = gameObject.transform.parent.transform.FindChild( "joint1" );
 

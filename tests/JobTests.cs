@@ -105,6 +105,7 @@ public class JobTests : Play
 	{
 		StartRound();
 		Transform joint = Find( "Fence(Clone)" ).transform.FindChild( "joint1" );
+		Assert.True( Find( "fence" ).collider.isTrigger );
 		Wait( 19f );
 		int bites = Count( "sound: fence hit plays" );
 		Assert.InRange( bites, 1, 9 );
