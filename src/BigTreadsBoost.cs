@@ -32,6 +32,7 @@ public class BigTreadsBoost : MonoBehaviour {
 		{
 			CancelInvoke("DestroyThis");
 		}
+		gameObject.GetComponent<MoveByMouse>().Speed -= .05f;
 		//reset to its original scale
 		gameObject.GetComponent<MoveByMouse>().LeftTread.localScale = new Vector3(1, 1, 1);
         gameObject.GetComponent<MoveByMouse>().RightTread.localScale = new Vector3(1, 1, 1);
