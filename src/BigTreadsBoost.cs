@@ -31,6 +31,8 @@ public class BigTreadsBoost : MonoBehaviour {
 		if(IsInvoking("DestroyThis"))
 		{
 			CancelInvoke("DestroyThis");
+			// Removed before the shrink run, so the lift from Start is undone here.
+			gameObject.transform.position -= new Vector3(0, 0.2f, 0);
 		}
 		gameObject.GetComponent<MoveByMouse>().Speed -= .05f;
 		//reset to its original scale
