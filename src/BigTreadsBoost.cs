@@ -55,13 +55,14 @@ public class BigTreadsBoost : MonoBehaviour {
 		gameObject.transform.position = new Vector3(tankPos.x, tankPos.y + newY, tankPos.z);
 		
 		//Animate the treads to the new scale
-		while (gameObject.transform.localScale != newScale)
+		while (lTread.localScale != newScale)
         {            
            // Lerp from the current scale with t growing 3 per second reaches the target exactly by
            // about 0.33 s, which ends the loop.
            float time = (Time.time - startTime) * _ScaleSpeed;  
             
-			gameObject.transform.localScale = Vector3.Lerp(gameObject.transform.localScale, newScale, time);
+			lTread.localScale = Vector3.Lerp(lTread.localScale, newScale, time);
+			rTread.localScale = Vector3.Lerp(rTread.localScale, newScale, time);
             yield return new WaitForEndOfFrame();
         }
 		

@@ -153,7 +153,7 @@ public class RuleTests : Play
 	[Fact]
 	public void ABoostPickedTwiceCountsOnceAndIsUndoneWhenItEnds()
 	{
-		foreach( int roll in new[] { 1, 1, 3, 3 } )
+		foreach( int roll in new[] { 2, 2, 1, 1, 3, 3 } )
 		{
 			Random.seed = roll;
 			Spawn( "PowerupSpawner", Tank.position );
@@ -161,11 +161,15 @@ public class RuleTests : Play
 		}
 		Assert.Single( Tank.gameObject.GetComponents<SpeedBoost>() );
 		Assert.Single( Tank.gameObject.GetComponents<RapidFireBoost>() );
-		Assert.Equal( 0.3f, MoveByMouse.Instance.Speed, 3 );
+		Assert.Single( Tank.gameObject.GetComponents<BigTreadsBoost>() );
+		Assert.Equal( 0.35f, MoveByMouse.Instance.Speed, 3 );
 		Assert.Equal( 0.75f, RotateByMouse.Instance.ReloadInterval, 3 );
+		Assert.Equal( 0.2f, Tank.position.y, 3 );
+		Near( new Vector3( 1.5f, 1.5f, 1.75f ), MoveByMouse.Instance.RightTread.localScale );
 		Wait( 20f );
 		Assert.Equal( 0.1f, MoveByMouse.Instance.Speed, 3 );
 		Assert.Equal( 1f, RotateByMouse.Instance.ReloadInterval, 3 );
+		Assert.Equal( 0f, Tank.position.y, 3 );
 	}
 
 	[Fact]
