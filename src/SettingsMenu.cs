@@ -56,12 +56,12 @@ public class SettingsMenu:GUIPage
 
     private void ToggleMusic() {
         Toggles[0]=!Toggles[0];
-        // The music is paused only when the toggle is off and playing, and otherwise started if
-        // stopped.
+        // The music is paused when the toggle goes off while it plays, and started when the
+        // toggle goes on while it is stopped.
         if(!Toggles[0] && EventManager.Instance._Music.audio.isPlaying) {
             EventManager.Instance._Music.audio.Pause();
         }
-        else if(!EventManager.Instance._Music.audio.isPlaying) {
+        else if(Toggles[0] && !EventManager.Instance._Music.audio.isPlaying) {
             EventManager.Instance._Music.audio.Play();
         }
     }

@@ -227,6 +227,9 @@ public class JobTests : Play
 		Assert.Contains( "quality level: 4", Log.ToString() );
 		Click( 502f, 304f );
 		Assert.True( EventManager.Instance._Music.audio.isPlaying );
+		EventManager.Instance._Music.audio.Pause();
+		Press( KeyCode.M );
+		Assert.False( EventManager.Instance._Music.audio.isPlaying );
 		Click( "close" );
 		Find( "fence" ).GetComponent<Fence>().TakeDamage();
 		Assert.NotNull( Find( "FenceHit(Clone)" ) );
