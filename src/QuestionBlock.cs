@@ -17,9 +17,9 @@ public class QuestionBlock:MonoBehaviour
 
     void OnTriggerEnter(Collider other) 
     {
-        // A running CountDown on the event manager marks a fight in progress; the hint is refused
-        // with a one-second message.
-        if(EventManager.Instance.IsInvoking("CountDown")) {
+        // A running CountDown on the event manager marks a fight in progress; the player's hint is
+        // refused with a one-second message.
+        if(other.collider.CompareTag("Player") && EventManager.Instance.IsInvoking("CountDown")) {
             GronkSpeak.Instance.Talk();
             GronkSpeak.Instance.SpeechText="You can't get hints during fights!";
             GronkSpeak.Instance.Invoke("Silence",1.0f);
