@@ -21,7 +21,7 @@ public class CrossHair : MonoBehaviour
 		Cursor.SetCursor(yourCursor, Vector2.zero, CursorMode.Auto);
 	}
 
-	void Disable ()
+	void OnDisable ()
 	{
 		Cursor.SetCursor(null, Vector2.zero, CursorMode.Auto);
 	}
