@@ -159,9 +159,10 @@ public class DooberCreator : MonoBehaviour {
 			}
 			if( drawDoober.Text != string.Empty )
 			{
-				GUI.color = Color.black;
+				Color fade = GUI.color;
+				GUI.color = new Color( 0, 0, 0, fade.a );
 				GUI.Label( new Rect( drawDoober.DrawRect.x + drawDoober.DrawRect.width + 7, drawDoober.DrawRect.y+2, drawDoober.DrawRect.width*2, drawDoober.DrawRect.height ),  drawDoober.Text, drawDoober.Style);
-				GUI.color = Color.white;
+				GUI.color = fade;
 				GUI.Label( new Rect( drawDoober.DrawRect.x + drawDoober.DrawRect.width + 5 , drawDoober.DrawRect.y, drawDoober.DrawRect.width*2, drawDoober.DrawRect.height ),  drawDoober.Text, drawDoober.Style);
 			}
 
