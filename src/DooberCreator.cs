@@ -83,7 +83,7 @@ public class DooberCreator : MonoBehaviour {
 		newStyle.font = DooberStyle.font;
 		newStyle.fontSize = (int)35;
 		newStyle.contentOffset = new Vector2(-225, 0f);
-		newStyle.normal.textColor = Color.yellow;
+		newStyle.normal.textColor = color;
 		newStyle.alignment = TextAnchor.MiddleCenter;
 		doober.Style = newStyle;
 		Doobers.Add(doober);
