@@ -21,12 +21,11 @@ public class PauseMenu:GUIPage
         // position.
         ButtonPresses=new OnButtonPress[2];
         ButtonPresses[0]=delegate() {
-            // The array holds enemies, not spawn points; each one is sent back toward the fence
-            // trigger on resume.
-            GameObject[] spawnPoints=GameObject.FindGameObjectsWithTag("Enemy");
-            GameObject startPoint=GameObject.Find("FenceTrigger");
-            for(int i=0;i<spawnPoints.Length;i++) {
-                spawnPoints[i].GetComponent<Enemy>().agent.SetDestination(startPoint.transform.position);
+            // Each enemy is sent back toward the fence trigger on resume.
+            GameObject[] enemies=GameObject.FindGameObjectsWithTag("Enemy");
+            GameObject fenceTrigger=GameObject.Find("FenceTrigger");
+            for(int i=0;i<enemies.Length;i++) {
+                enemies[i].GetComponent<Enemy>().agent.SetDestination(fenceTrigger.transform.position);
             }
             this.enabled=!this.enabled;
         };
