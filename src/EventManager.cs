@@ -330,11 +330,11 @@ public class EventManager : MonoBehaviour {
 			GronkSpeak.Instance.Talk();
 			Invoke("GoToGame", 6);
 				
-				GameObject powerupMeter = GameObject.Find("barrel_o_fun");
+				GameObject barrel = GameObject.Find("barrel_o_fun");
 				
-				if( powerupMeter != null )
+				if( barrel != null )
 				{
-					powerupMeter.GetComponent<TalkBubble>().enabled = true;
+					barrel.GetComponent<TalkBubble>().enabled = true;
 				}
 
 		}, 2 );
