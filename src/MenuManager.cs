@@ -71,15 +71,15 @@ public class MenuManager : MonoBehaviour
 				EventManager.Instance.LoseGame = false;
 				RotateByMouse.Instance.enabled = true;
 				// Spawning is switched off and remaining wolves removed, leaving a fresh field.
-				EventManager.Instance. _ShowTimer = false;
+				EventManager.Instance._ShowTimer = false;
 
 				EventManager.Instance.EnableSpawning( false );
 
-				GameObject [] goArray = GameObject.FindGameObjectsWithTag( "Enemy" );
+				GameObject [] enemies = GameObject.FindGameObjectsWithTag( "Enemy" );
 
-				for( int i = 0; i < goArray.Length; ++i )
+				for( int i = 0; i < enemies.Length; ++i )
 				{
-					Destroy( goArray[ i ] );
+					Destroy( enemies[ i ] );
 				}
 			}
 		}
