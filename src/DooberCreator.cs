@@ -81,7 +81,7 @@ public class DooberCreator : MonoBehaviour {
 
 		GUIStyle newStyle = new GUIStyle();
 		newStyle.font = DooberStyle.font;
-		newStyle.fontSize = (int)35;
+		newStyle.fontSize = 35;
 		newStyle.contentOffset = new Vector2(-225, 0f);
 		newStyle.normal.textColor = color;
 		newStyle.alignment = TextAnchor.MiddleCenter;
@@ -108,8 +108,7 @@ public class DooberCreator : MonoBehaviour {
 			doober.Text = text;
 		}
 		
-		GUIStyle newStyle = DooberStyle;
-		doober.Style = newStyle;
+		doober.Style = DooberStyle;
 		Doobers.Add(doober);
 	}
 
@@ -118,11 +117,7 @@ public class DooberCreator : MonoBehaviour {
 		Vector3 screenPos = Camera.main.WorldToScreenPoint( worldPosition );
 		screenPos.y = Screen.height * ( 1 - ( screenPos.y / Screen.height ) );
 		
-		Vector3 gravity = Vector3.zero;
-		gravity.x = 0f;
-		gravity.y = 0f;
-		
-		FireTextDoober( color, text, gravity, screenPos );
+		FireTextDoober( color, text, Vector3.zero, screenPos );
 
 	}
 
@@ -131,11 +126,11 @@ public class DooberCreator : MonoBehaviour {
 		Vector3 screenPos = Camera.main.WorldToScreenPoint( worldPosition );
 		screenPos.y = Screen.height * ( 1 - ( screenPos.y / Screen.height ) );
 		
-		Vector3 gravity = Vector3.zero;
-		gravity.x = Random.Range(-50f, 60f);
-		gravity.y = Random.Range(-100, -300);
+		Vector3 velocity = Vector3.zero;
+		velocity.x = Random.Range(-50f, 60f);
+		velocity.y = Random.Range(-100, -300);
 		
-		FireGemDoober( text, gravity, screenPos );
+		FireGemDoober( text, velocity, screenPos );
 		
 	}
 
@@ -213,9 +208,7 @@ public class DooberCreator : MonoBehaviour {
 		{
 			if( Velocity != Vector3.zero )
 			{
-				Vector3 temp = Gravity * Time.fixedDeltaTime;
-
-				Velocity += temp;
+				Velocity += Gravity * Time.fixedDeltaTime;
 				
 				//   x += (t*Vx)
 				
