@@ -22,8 +22,8 @@ public class MoveByMouse: MonoBehaviour {
     public Transform LeftTread;
     public Transform RightTread;
 
-    private float _WheelSpeed=1.0f;
-    private float _TreadSpeed=0.1f;
+    private float _WheelAngle=1.0f;
+    private float _TreadOffset=0.1f;
 
     public float speed=1.0f;
 
@@ -75,17 +75,14 @@ public class MoveByMouse: MonoBehaviour {
     {
         // These values only ever grow; the wheel angle feeds Euler and the tread offset wraps
         // through texture tiling, so no reset is needed.
-        _WheelSpeed+=2.25f;
-        _TreadSpeed+=0.05f;
+        _WheelAngle+=2.25f;
+        _TreadOffset+=0.05f;
         foreach(Transform t in Wheels) {
-            Quaternion rotation=t.transform.localRotation;
-                // The wheel rotation read above is overwritten, so every wheel gets the same
-                // absolute angle rather than a relative turn.
-                rotation=Quaternion.Euler(_WheelSpeed,0,0);
-            t.transform.localRotation=rotation;
+            // Every wheel gets the same absolute angle rather than a relative turn.
+            t.transform.localRotation=Quaternion.Euler(_WheelAngle,0,0);
         }
 
-        Treads.material.mainTextureOffset=new Vector2(0.0f,-_TreadSpeed);
+        Treads.material.mainTextureOffset=new Vector2(0.0f,-_TreadOffset);
     }
 
     void Move(Vector3 direction) 
