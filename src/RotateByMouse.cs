@@ -2,18 +2,18 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Each bullet stores its firing point as To and its aim point as From.
+/// Each bullet stores its firing point as Origin and its aim point as Target.
 /// </summary>
 public class Bullet {
-    public Vector3 To;
-    public Vector3 From;
+    public Vector3 Origin;
+    public Vector3 Target;
     public GameObject Obj;
 
     public bool Move=true;
 
-    public Bullet(Vector3 _to,Vector3 _from,GameObject _obj) {
-        To=_to;
-        From=_from;
+    public Bullet(Vector3 _origin,Vector3 _target,GameObject _obj) {
+        Origin=_origin;
+        Target=_target;
         Obj=_obj;
     }
 }
@@ -95,7 +95,7 @@ public class RotateByMouse:MonoBehaviour
                 // Each bullet moves one unit forward, then turns toward its aim point for the next
                 // frame.
                 Bullets[i].Obj.transform.Translate(Vector3.forward);
-                Bullets[i].Obj.transform.LookAt(Bullets[i].From);
+                Bullets[i].Obj.transform.LookAt(Bullets[i].Target);
             }
         }
     }
