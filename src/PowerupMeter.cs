@@ -75,14 +75,14 @@ public class PowerupMeter:MonoBehaviour
     public void DrawBar() {
         if(Seconds>0) {
             // Bar width scales with the time left, e.g. 150 * (8 / 20) = 60 pixels.
-            float toward=BarRect.width * (Seconds / TotalSeconds);
+            float barWidth=BarRect.width * (Seconds / TotalSeconds);
 
             // The y value counts from the bottom of the screen, so the meter stays in the
             // bottom-left corner.
             GUI.BeginGroup(new Rect(PowerupRect.x,Screen.height-PowerupRect.y,PowerupRect.width,PowerupRect.height));
                 // At 40% or less remaining (8 of 20 seconds) the bar turns red.
                 GUI.color=(Seconds / TotalSeconds)<=0.4f?Color.red:PowerupColor;
-                GUI.DrawTexture(new Rect(BarRect.x,BarRect.y,toward,BarRect.height),Bar);
+                GUI.DrawTexture(new Rect(BarRect.x,BarRect.y,barWidth,BarRect.height),Bar);
 
                 GUI.color=Color.white;
                 GUI.DrawTexture(EmptyRect,EmptyBar);
