@@ -5,7 +5,7 @@ public class MouseEvent : MonoBehaviour
 
     public string BehaviorName;
     public string FunctionCall;
-    GameObject BehaviorScript;
+    GameObject BehaviorObject;
     public Color HighlightColor = Color.white;
     Color PreviousColor = Color.white;
 
@@ -14,7 +14,7 @@ public class MouseEvent : MonoBehaviour
 		// The starting color is saved once so leaving the object restores it.
 		PreviousColor = gameObject.renderer.material.color;
         // BehaviorName must name an object in the scene at Awake, or clicks fail.
-        BehaviorScript = GameObject.Find( BehaviorName );
+        BehaviorObject = GameObject.Find( BehaviorName );
     }
 
     void OnMouseEnter()
@@ -27,7 +27,7 @@ public class MouseEvent : MonoBehaviour
 		// Fires on release of the left button while the cursor is over the object.
 		if (Input.GetMouseButtonUp (0))
 		{
-			BehaviorScript.SendMessage (FunctionCall);
+			BehaviorObject.SendMessage (FunctionCall);
 		}
 	}
 
