@@ -46,8 +46,6 @@ public class BigTreadsBoost : MonoBehaviour {
 	/// </summary>
 	IEnumerator UpdateTreads(Vector3 newScale, float newY)
 	{
-		
-		Vector3 treadScale = gameObject.GetComponent<MoveByMouse>().LeftTread.transform.localScale;
 		float startTime = Time.time;
 		Transform lTread = gameObject.GetComponent<MoveByMouse>().LeftTread;
 		Transform rTread = gameObject.GetComponent<MoveByMouse>().RightTread;
