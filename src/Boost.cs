@@ -45,7 +45,7 @@ public class Boost : MonoBehaviour {
 			switch(randBoost)
 			{
 				// SPEED POWERUP
-				case 0:
+				case (int)BoostType.SPEED:
 					//if this player already has this attribute, 
 					//remove it so we can assure a full power up time on collision
 					if(collider.gameObject.GetComponent<SpeedBoost>())
@@ -58,7 +58,7 @@ public class Boost : MonoBehaviour {
 					break;
 				
 				//RAPID FIRE POWERUP
-				case 1:
+				case (int)BoostType.RAPIDFIRE:
 					//if this player already has this attribute, 
 					//remove it so we can assure a full power up time on collision
 					if(collider.gameObject.GetComponent<RapidFireBoost>())
@@ -69,7 +69,7 @@ public class Boost : MonoBehaviour {
 					break;
 				
 				//EXPLOSIVE SHOTS POWERUP
-				case 2:
+				case (int)BoostType.ABOMB:
 					//if this player already has this attribute, 
 					//remove it so we can assure a full power up time on collision
 					if(collider.gameObject.GetComponent<ABombBoost>())
@@ -80,7 +80,7 @@ public class Boost : MonoBehaviour {
 				break;
 				
 				//DOUBLE SIZE TREADS POWERUP
-				case 3:
+				case (int)BoostType.MONSTERTANK:
 					//if this player already has this attribute, 
 					//remove it so we can assure a full power up time on collision
 					if(collider.gameObject.GetComponent<BigTreadsBoost>())

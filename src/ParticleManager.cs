@@ -20,10 +20,10 @@ public class ParticleManager:MonoBehaviour
     /// </summary>
     public GameObject GetBoost(int type) {
         switch(type) {
-            case(0):return SpeedBoost;
-            case(1):return RapidFireBoost;
-            case(3):return MonsterTankBoost;
-            case(2):return ExplosiveShot;
+            case((int)Boost.BoostType.SPEED):return SpeedBoost;
+            case((int)Boost.BoostType.RAPIDFIRE):return RapidFireBoost;
+            case((int)Boost.BoostType.MONSTERTANK):return MonsterTankBoost;
+            case((int)Boost.BoostType.ABOMB):return ExplosiveShot;
         }
         return null;
     }
