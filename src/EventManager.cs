@@ -157,7 +157,7 @@ public class EventManager : MonoBehaviour {
 			Destroy( _Fence);
 		}
 		
-		_Fence = ((GameObject)(Instantiate(Fence, new Vector3(150.8658f, 0, 135.1159f), Quaternion.identity)));
+		_Fence = (GameObject)Instantiate(Fence, new Vector3(150.8658f, 0, 135.1159f), Quaternion.identity);
 	}
 
 	void _GoToMainMenu()
@@ -189,7 +189,7 @@ public class EventManager : MonoBehaviour {
 			Destroy( _Player);
 		}
 		
-		_Player = ((GameObject)(Instantiate(Player, new Vector3(146.985f, 0f, 150.9029f), Quaternion.identity)));
+		_Player = (GameObject)Instantiate(Player, new Vector3(146.985f, 0f, 150.9029f), Quaternion.identity);
 		
 		LoadScreen.Instance.AssetsLoaded++;
 		
@@ -200,7 +200,7 @@ public class EventManager : MonoBehaviour {
 			Destroy( _Fence);
 		}
 		
-		_Fence = ((GameObject)(Instantiate(Fence, new Vector3(150.8658f, 0, 135.1159f), Quaternion.identity)));
+		_Fence = (GameObject)Instantiate(Fence, new Vector3(150.8658f, 0, 135.1159f), Quaternion.identity);
 		
 		LoadScreen.Instance.AssetsLoaded++;
 		
@@ -208,7 +208,7 @@ public class EventManager : MonoBehaviour {
 		
 		if( _FarmAnimals == null )
 		{
-			_FarmAnimals = ((GameObject)(Instantiate(FarmAnimals, new Vector3(150.8658f, 0, 135.1159f), Quaternion.identity)));
+			_FarmAnimals = (GameObject)Instantiate(FarmAnimals, new Vector3(150.8658f, 0, 135.1159f), Quaternion.identity);
 		}
 
 		VictoryDance(false);
@@ -219,7 +219,7 @@ public class EventManager : MonoBehaviour {
 
 		if( _Music == null )
 		{
-			_Music = ((GameObject)(Instantiate(Music, new Vector3(150.8658f, 0, 135.1159f), Quaternion.identity)));
+			_Music = (GameObject)Instantiate(Music, new Vector3(150.8658f, 0, 135.1159f), Quaternion.identity);
 		}
 
 		LoadScreen.Instance.AssetsLoaded++;

@@ -54,7 +54,7 @@ public class GameGUI : MonoBehaviour
 		EventManager.Instance.ResetNavigation();
 		ShowPlayBtn = true;
 		
-		(GetComponent< TalkBubble >()).enabled = true;
+		GetComponent< TalkBubble >().enabled = true;
 
 
 		Instance.ShowPauseBtn = true;

@@ -72,7 +72,7 @@ public class GronkSpeak : MonoBehaviour {
 
 	public void ShowQuestionBlock()
 	{
-		( QuestionBlock.Instance.gameObject ).SetActive( true );
+		QuestionBlock.Instance.gameObject.SetActive( true );
 
 		Silence();
 

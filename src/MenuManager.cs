@@ -178,7 +178,7 @@ public class MenuManager : MonoBehaviour
 				go.transform.parent = Camera.main.transform;
 				go.transform.localPosition = new Vector3( 0f, -2f, 0f );
 				go.transform.localRotation = Quaternion.Euler( Vector3.zero );
-				( go.transform.FindChild( "Lose" ).GetComponent< Animator >() ).enabled = true;
+				go.transform.FindChild( "Lose" ).GetComponent< Animator >().enabled = true;
 				// Setting LoseGame here turns on the end screen and blocks further fence damage.
 				EventManager.Instance.LoseGame = true;
                 break;
@@ -188,7 +188,7 @@ public class MenuManager : MonoBehaviour
 				go.transform.parent = Camera.main.transform;
 				go.transform.localPosition = new Vector3( 0f, -2f, 0f );
 				go.transform.localRotation = Quaternion.Euler( Vector3.zero );
-				( go.transform.FindChild( "Pause" ).GetComponent< Animator >() ).enabled = true;
+				go.transform.FindChild( "Pause" ).GetComponent< Animator >().enabled = true;
                 break;
 
             case MenuType.TUTORIAL:
@@ -200,7 +200,7 @@ public class MenuManager : MonoBehaviour
 				go.transform.parent = Camera.main.transform;
 				go.transform.localPosition = new Vector3( 0f, -2f, 0f );
 				go.transform.localRotation = Quaternion.Euler( Vector3.zero );
-				( go.transform.FindChild( "Win" ).GetComponent< Animator >() ).enabled = true;
+				go.transform.FindChild( "Win" ).GetComponent< Animator >().enabled = true;
 				EventManager.Instance.WinGame = true;
 				break;
 			case MenuType.INTRO:
