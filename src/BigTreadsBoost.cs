@@ -44,13 +44,13 @@ public class BigTreadsBoost : MonoBehaviour {
 	/// Animates the trears to pop out slightly, 
 	/// showing the player has monster treads.
 	/// </summary>
-	IEnumerator UpdateTreads(Vector3 newScale, float newY)
+	IEnumerator UpdateTreads(Vector3 newScale, float liftY)
 	{
 		float startTime = Time.time;
 		Transform lTread = gameObject.GetComponent<MoveByMouse>().LeftTread;
 		Transform rTread = gameObject.GetComponent<MoveByMouse>().RightTread;
 		Vector3 tankPos = gameObject.transform.position;
-		gameObject.transform.position = new Vector3(tankPos.x, tankPos.y + newY, tankPos.z);
+		gameObject.transform.position = new Vector3(tankPos.x, tankPos.y + liftY, tankPos.z);
 		
 		//Animate the treads to the new scale
 		while (lTread.localScale != newScale)
